@@ -333,14 +333,14 @@ public class LevelManager : MonoBehaviour {
 		
 		
 		// Counts down only after ok() and while above 1 second. Success clears TimeStart, which
-		// freezes the clock with MyTimer still above 1, so the else branch below stays off on a
-		// win.
+		// freezes the clock with MyTimer still above 1, so the fail test below stays off on a
+		// win unless health is below 2.
 		if(MyTimer > 1.0f && TimeStart){
 			MyTimer -=Time.deltaTime;
 			int number = Mathf.FloorToInt(MyTimer);
 			TimeCount.text=number.ToString();
 		}
-		else if(MyTimer<2.0f || playerH<2) {
+		if(MyTimer<2.0f || playerH<2) {
 			MyTimer = 0;
 			playerH=0;
 			control.SetActive(false);
@@ -423,7 +423,7 @@ public class LevelManager : MonoBehaviour {
 				Remainingtotallevelanimal2.text=Remaininglevelanima2.ToString();
 				scoreondead=scoreondead+50;
 				showscore.text=scoreondead.ToString();
-				count1.text=pigcount.ToString();
+				count2.text=pigcount.ToString();
 				pigdead=false;
 			}
 			
@@ -458,7 +458,7 @@ public class LevelManager : MonoBehaviour {
 				Remainingtotallevelanimal2.text=Remaininglevelanima2.ToString();
 				scoreondead=scoreondead+50;
 				showscore.text=scoreondead.ToString();
-				count1.text=sheepcount.ToString();
+				count2.text=sheepcount.ToString();
 			    sheepdead=false;
 			}
 			
@@ -516,7 +516,7 @@ public class LevelManager : MonoBehaviour {
 				Remainingtotallevelanimal2.text=Remaininglevelanima2.ToString();
 				scoreondead=scoreondead+50;
 				showscore.text=scoreondead.ToString();
-				count1.text=cheetacount.ToString();
+				count2.text=cheetacount.ToString();
 				cheetahdead=false;
 			}
 			
@@ -573,7 +573,7 @@ public class LevelManager : MonoBehaviour {
 				Remainingtotallevelanimal2.text=Remaininglevelanima2.ToString();
 				scoreondead=scoreondead+50;
 				showscore.text=scoreondead.ToString();
-				count1.text=germancount.ToString();
+				count2.text=germancount.ToString();
 				germandead=false;
 			}
 			
@@ -607,7 +607,7 @@ public class LevelManager : MonoBehaviour {
 				Remainingtotallevelanimal2.text=Remaininglevelanima2.ToString();
 				scoreondead=scoreondead+50;
 				showscore.text=scoreondead.ToString();
-				count1.text=dragoncount.ToString();
+				count2.text=dragoncount.ToString();
 				dragondead=false;
 			}
 			

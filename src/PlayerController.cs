@@ -215,6 +215,13 @@ public class PlayerController : MonoBehaviour {
 				this.transform.animation.Play();
 				StartCoroutine(AttackProcess2());
 			} 
+                     if(CFInput.GetButton("Attack3")&& attack==false && attack2==false && attack3==false && useAtack3) 
+			{
+				// attack
+				this.transform.animation.clip = this.attackAnimation3;
+				this.transform.animation.Play();
+				StartCoroutine(AttackProcess3());
+			} 
 			
 
 			
@@ -346,5 +353,19 @@ public class PlayerController : MonoBehaviour {
 		attack2=false;
 		
 		
+	}
+	
+	
+	/// <summary>
+	/// Same locking as AttackProcess2, for attack3.
+	/// </summary>
+	IEnumerator AttackProcess3(){
+		attack3 = true;
+		
+		audio.clip=SoundOfAttack3;
+		audio.Play();
+		
+		yield return new WaitForSeconds (timeOfAttack3);
+		attack3=false;
 	}
 }

@@ -1,0 +1,68 @@
+using UnityEngine;
+using Xunit;
+
+public class AnimalTests : LevelTest
+{
+    public AnimalTests() => Play();
+
+    [Fact]
+    public void FieldProvokesOnlyAggressiveAnimalsButAHitAlwaysDoes()
+    {
+        Enemy calm = LevelScene.PlaceAnimal(8, 0, 4, false);
+        Enemy wild = LevelScene.PlaceAnimal(18, 0, -14, true);
+        Engine.Run(0.5f);
+        Assert.Equal(4, calm.transform.position.z);
+        Assert.True(wild.transform.position.z > -13);
+        Assert.Equal(100, LevelManager.playerH);
+
+        Engine.Run(3);
+        Assert.True(LevelManager.playerH < 100);
+        Assert.Equal(0, (100 - LevelManager.playerH) % wild.Damage);
+        Assert.Equal("idleAnimation", calm.animation.clip?.name ?? "idleAnimation");
+
+        Hold("Attack1", Engine.step);
+        Engine.Frame();
+        Assert.Equal("attackAnimation", calm.animation.clip.name);
+    }
+
+    [Fact]
+    public void DeathRaisesItsLayersFlagOnceAndAdjustsHealth()
+    {
+        Enemy aurochs = LevelScene.PlaceAnimal(9, 20, 0, false);
+        aurochs.AddHealthForKilling = 5;
+        aurochs.RemoveHealthForKilling = 2;
+        Kill(aurochs);
+        Assert.True(aurochs.dead);
+        Assert.True(Level.aurochsdead);
+        Assert.False(Level.cowdead);
+        Assert.Equal(103, LevelManager.playerH);
+
+        Level.aurochsdead = false;
+        Engine.Run(1);
+        Assert.False(Level.aurochsdead);
+        Assert.Equal(103, LevelManager.playerH);
+    }
+
+    [Fact]
+    public void RegenerationStopsAtMaxHeath()
+    {
+        Enemy cow = LevelScene.PlaceAnimal(8, 20, 0, false);
+        cow.Health = 99.9f;
+        Engine.Run(0.2f);
+        Assert.True(cow.Health > 99.9f && cow.Health < 100);
+        Engine.Run(1);
+        Assert.Equal(100, cow.Health);
+    }
+
+    [Fact]
+    public void PatrolGoesToItsPointAndBack()
+    {
+        Enemy cow = LevelScene.PlaceAnimal(8, 10, 0, false, new Vector3(20, 1, 0));
+        Engine.Run(5);
+        Assert.InRange(cow.transform.position.x, 14.5f, 15.5f);
+        Engine.Run(4.5f);
+        Assert.InRange(cow.transform.position.x, 19, 20);
+        Engine.Run(9);
+        Assert.InRange(cow.transform.position.x, 10, 12);
+    }
+}

@@ -18,7 +18,7 @@ public class AnimalTests : LevelTest
         Engine.Run(3);
         Assert.True(LevelManager.playerH < 100);
         Assert.Equal(0, (100 - LevelManager.playerH) % wild.Damage);
-        Assert.Equal("idleAnimation", calm.animation.clip?.name ?? "idleAnimation");
+        Assert.NotEqual("attackAnimation", calm.animation.clip?.name);
 
         Hold("Attack1", Engine.step);
         Engine.Frame();

@@ -341,14 +341,16 @@ public class Enemy : MonoBehaviour {
 			animation.Play();
 		}
 		
-		// Starts the attack loop once per activation; the loop restarts itself while activeEn
-		// holds and the enemy lives.
+		// Starts the attack loop once per activation, ending the loop of an earlier activation
+		// that may still be waiting; the loop restarts itself while activeEn holds and the enemy
+		// lives.
 		if(activeEn && !onceActive && !dead) {
 			onceNotActive = false;
 			onceActive = true;
 			animation.clip = attackAnimation;
 			animation.wrapMode = WrapMode.Loop;
 			animation.Play();
+			StopCoroutine("Attack");
 			StartCoroutine("Attack");
 		}
 		if(activeEn && !dead && LevelManager.playerH > 0) {
@@ -356,15 +358,15 @@ public class Enemy : MonoBehaviour {
 			
 			Transform temp = GameObject.FindGameObjectWithTag("Player").transform;
 			
-			// The step uses absolute differences per axis, and Translate applies it in local space
-			// after LookAt, so speed grows with distance from the player.
-			Vector3 targetPos = new Vector3(Mathf.Abs(temp.position.x - transform.position.x), 0, Mathf.Abs(temp.position.z - transform.position.z));
+			// The step is the gap to the player on the ground plane, applied in world space, so
+			// speed grows with distance from the player.
+			Vector3 targetPos = new Vector3(temp.position.x - transform.position.x, 0, temp.position.z - transform.position.z);
 						
 			dist = Vector3.Distance(target.position, transform.position);
 			
 			// Stops closing in within 3 units of the player.
 			if(dist >= 3f)
-				transform.Translate(targetPos * Time.deltaTime);
+				transform.Translate(targetPos * Time.deltaTime, Space.World);
 		}
 		
 		// Between points
@@ -380,8 +382,10 @@ public class Enemy : MonoBehaviour {
 		
 		// Patrol only runs while not provoked. Progress is time times speed over the leg length,
 		// e.g. speed 1 over a 10-unit leg reaches the far end after 10 s. If startPoint equals
-		// PointToGo the division is by zero.
+		// PointToGo the division is by zero. A patrol that resumes after a chase starts again
+		// from where the enemy stands, as it does at Start.
 		if(!activeEn && !dead && Movement == movementType.MovingBetweenPoints) {
+			if(!move) { startPoint = transform.position; startTime = Time.time; toPoint = false; }
 			move = true;
 			if(!toPoint) {
 				float distCovered = (Time.time - startTime) * MovementSpeed;
@@ -474,7 +478,7 @@ public class Enemy : MonoBehaviour {
 			LevelManager lvl = FindObjectOfType(typeof(LevelManager)) as LevelManager;
 		}
 		yield return new WaitForSeconds(TimeBetweenAttacks);
-		if(activeEn && !dead) StartCoroutine(Attack());
+		if(activeEn && !dead) StartCoroutine("Attack");
 	}
 	
 	IEnumerator TakeDamage() {

@@ -250,14 +250,14 @@ public class PlayerController : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Touching an object tagged "Terrain" ends flight. Gravity stays off here too.
+	/// Touching an object tagged "Terrain" ends flight and turns gravity back on.
 	/// </summary>
 	void OnCollisionEnter(Collision col){
 		
 		if(col.gameObject.tag == "Terrain"){
 			flyTrig=false;
 			jumping=false;
-			rigidbody.useGravity = false;
+			rigidbody.useGravity = true;
 			
 		}
 	}
@@ -300,8 +300,8 @@ public class PlayerController : MonoBehaviour {
 	
 	
 	/// <summary>
-	/// Refills health from the static max after WaitAfterDeath, then clears dead so input works
-	/// again.
+	/// Refills health from the static max after WaitAfterDeath, undoes Die's ClampForever, then
+	/// clears dead so input works again.
 	/// </summary>
 	IEnumerator DieAndAgain() {
 		yield return new WaitForSeconds(WaitAfterDeath);
@@ -309,6 +309,7 @@ public class PlayerController : MonoBehaviour {
 		// change it back!!!!!
 		this.animation.Stop();
 		this.animation.clip = this.idleAnimation;
+		this.animation.wrapMode = WrapMode.Default;
 		LevelManager.playerH = LevelManager.playerMH;
 		
 		// change it back to false

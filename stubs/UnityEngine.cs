@@ -16,6 +16,8 @@ namespace UnityEngine
 
     public enum WrapMode { Default, Loop, ClampForever }
 
+    public enum Space { World }
+
     public struct Vector3
     {
         public float x, y, z;
@@ -105,7 +107,7 @@ namespace UnityEngine
         static readonly List<Routine> routines = new List<Routine>();
         static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
-        class Routine { public MonoBehaviour owner; public IEnumerator body; public double wakeAt; }
+        class Routine { public MonoBehaviour owner; public string name; public IEnumerator body; public double wakeAt; }
 
         internal static void Unload()
         {
@@ -115,11 +117,15 @@ namespace UnityEngine
             touching.Clear();
         }
 
-        internal static void StartRoutine(MonoBehaviour owner, IEnumerator body)
+        internal static void StartRoutine(MonoBehaviour owner, IEnumerator body, string name = null)
         {
-            var r = new Routine { owner = owner, body = body };
+            var r = new Routine { owner = owner, name = name, body = body };
             if (Advance(r)) routines.Add(r);
         }
+
+        /// <summary>Ends the owner's coroutines started by this method name.</summary>
+        internal static void StopRoutines(MonoBehaviour owner, string name) =>
+            routines.RemoveAll(r => r.owner == owner && r.name == name);
 
         static bool Advance(Routine r)
         {
@@ -280,6 +286,9 @@ namespace UnityEngine
         /// <summary>Moves in local space, as Unity's default.</summary>
         public void Translate(Vector3 v) => position = position + Right * v.x + Up * v.y + Forward * v.z;
 
+        /// <summary>Moves in world space, the only space the scripts pass.</summary>
+        public void Translate(Vector3 v, Space relativeTo) => position = position + v;
+
         public void Rotate(float x, float y, float z) { pitch += x; yaw += y; }
 
         public void LookAt(Transform target) => LookAt(target.position);
@@ -305,7 +314,10 @@ namespace UnityEngine
         public void StartCoroutine(IEnumerator routine) => Engine.StartRoutine(this, routine);
 
         public void StartCoroutine(string methodName) =>
-            StartCoroutine((IEnumerator)GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(this, null));
+            Engine.StartRoutine(this, (IEnumerator)GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(this, null), methodName);
+
+        /// <summary>Stops only coroutines started by name, as Unity does.</summary>
+        public void StopCoroutine(string methodName) => Engine.StopRoutines(this, methodName);
     }
 
     public class Canvas : Behaviour { }

@@ -26,6 +26,34 @@ public class AnimalTests : LevelTest
     }
 
     [Fact]
+    public void ChaseGoesStraightAtThePlayerAndPatrolResumesWhereItEnds()
+    {
+        Enemy cow = LevelScene.PlaceAnimal(8, 12, 0, true, new Vector3(20, 1, 0));
+        Engine.Run(0.5f);
+        Assert.Equal(0, cow.transform.position.z, 0.01);
+        Assert.InRange(cow.transform.position.x, 3, 9);
+        Engine.Run(2);
+        Vector3 chased = cow.transform.position;
+        cow.DeActivate();
+        Engine.Frame();
+        Assert.True(Vector3.Distance(chased, cow.transform.position) < 0.1f);
+    }
+
+    [Fact]
+    public void ReactivatingWithinAnIntervalKeepsOneAttackLoop()
+    {
+        Enemy wolf = LevelScene.PlaceAnimal(18, 0, 4, true);
+        Engine.Run(1.5f);
+        wolf.DeActivate();
+        Engine.Frame();
+        wolf.Activate();
+        Engine.Frame();
+        int health = LevelManager.playerH;
+        Engine.Run(2.5f);
+        Assert.Equal(health - 2 * wolf.Damage, LevelManager.playerH);
+    }
+
+    [Fact]
     public void DeathRaisesItsLayersFlagOnceAndAdjustsHealth()
     {
         Enemy aurochs = LevelScene.PlaceAnimal(9, 20, 0, false);

@@ -33,7 +33,18 @@ public class PlayerTests : LevelTest
 
         Hold("Down", 1);
         Assert.False(player.flyTrig);
+        Assert.True(Player.rigidbody.useGravity);
         Assert.InRange(Player.position.y, 0.5f, 1);
+    }
+
+    [Fact]
+    public void RespawnAfterDeathLoopsClipsAgain()
+    {
+        Player.gameObject.SendMessage("Die");
+        Assert.Equal(WrapMode.ClampForever, Player.animation.wrapMode);
+        Engine.Run(1.1f);
+        Assert.Equal("idleAnimation", Player.animation.clip.name);
+        Assert.NotEqual(WrapMode.ClampForever, Player.animation.wrapMode);
     }
 
     [Fact]

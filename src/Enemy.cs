@@ -50,6 +50,7 @@ public class Enemy : MonoBehaviour {
 	public LevelManager lvl;
 	
 	private Vector3 startPoint;
+	private Vector3 homePoint;
 	
 	// moving
 	bool move = false;
@@ -80,6 +81,7 @@ public class Enemy : MonoBehaviour {
 		target = GameObject.FindGameObjectWithTag("Player").transform;	
 		LevelManager lvl = FindObjectOfType(typeof(LevelManager)) as LevelManager;
 		startPoint = transform.position;
+		homePoint = startPoint;
 		startTime = Time.time;
 		
 		audio = GetComponent<AudioSource>();
@@ -373,6 +375,7 @@ public class Enemy : MonoBehaviour {
 		if(CheckPoints(transform.position, PointToGo) && !toPoint) {
 			toPoint = true;
 			startTime = Time.time;
+			startPoint = homePoint;
 		}
 		
 		if(CheckPoints(transform.position, startPoint) && toPoint) {
@@ -382,8 +385,8 @@ public class Enemy : MonoBehaviour {
 		
 		// Patrol only runs while not provoked. Progress is time times speed over the leg length,
 		// e.g. speed 1 over a 10-unit leg reaches the far end after 10 s. If startPoint equals
-		// PointToGo the division is by zero. A patrol that resumes after a chase starts again
-		// from where the enemy stands, as it does at Start.
+		// PointToGo the division is by zero. A patrol that resumes after a chase leaves from where
+		// the enemy stands for PointToGo, and comes back to its start point from there.
 		if(!activeEn && !dead && Movement == movementType.MovingBetweenPoints) {
 			if(!move) { startPoint = transform.position; startTime = Time.time; toPoint = false; }
 			move = true;

@@ -332,15 +332,15 @@ public class LevelManager : MonoBehaviour {
 		FailScore.text=TotalScore.ToString();
 		
 		
-		// Counts down only after ok() and while above 1 second. Success clears TimeStart, which
-		// freezes the clock with MyTimer still above 1, so the fail test below stays off on a
-		// win unless health is below 2.
-		if(MyTimer > 1.0f && TimeStart){
+		// Counts down only after ok(), while above 1 second and while health is 2 or more. Success
+		// clears TimeStart, which freezes the clock with MyTimer still above 1, so the else branch
+		// below stays off on a win unless health is below 2.
+		if(MyTimer > 1.0f && TimeStart && playerH>=2){
 			MyTimer -=Time.deltaTime;
 			int number = Mathf.FloorToInt(MyTimer);
 			TimeCount.text=number.ToString();
 		}
-		if(MyTimer<2.0f || playerH<2) {
+		else if(MyTimer<2.0f || playerH<2) {
 			MyTimer = 0;
 			playerH=0;
 			control.SetActive(false);

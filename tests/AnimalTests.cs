@@ -37,6 +37,9 @@ public class AnimalTests : LevelTest
         cow.DeActivate();
         Engine.Frame();
         Assert.True(Vector3.Distance(chased, cow.transform.position) < 0.1f);
+        Player.position = new Vector3(-40, 1, 0);
+        Engine.Run(29 - chased.x);
+        Assert.InRange(cow.transform.position.x, 11, 20);
     }
 
     [Fact]

@@ -38,7 +38,7 @@ public class LevelManagerTests : LevelTest
     public void TimeoutFailsTheLevel()
     {
         Play();
-        Engine.Run(348);
+        Engine.Run(348.5f);
         Assert.False(Level.Failedwind.enabled);
         Engine.Run(2);
         Assert.True(Level.Failedwind.enabled);
